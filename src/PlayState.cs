@@ -1,0 +1,25 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class PlayState : Singleton<PlayState> {
+
+	public int charaKind;
+
+	public int checkPoint;
+
+	/// <summary>
+	/// Lives start at five.
+	/// </summary>
+	public int life = 5;
+
+	// Use this for initialization
+	void Awake () {
+		// Keeps this object across scene loads so lives and checkpoint persist.
+		DontDestroyOnLoad (gameObject);
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+}
