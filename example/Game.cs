@@ -67,7 +67,8 @@ public static class Game
             keys.Add(keyNames[name]);
         }
         Input.SetKeys(keys);
-        for (int frame = 0; frame < System.Math.Round(seconds / Time.deltaTime); frame++)
+        int frames = (int)System.Math.Round(seconds / Time.deltaTime);
+        for (int frame = 0; frame < frames; frame++)
         {
             Application.RunFrame();
         }
