@@ -85,13 +85,14 @@ namespace UnityEngine
                 body.transform.position = body.transform.position + (Vector3)(body.velocity * Time.deltaTime);
             }
             BoxCollider2D[] boxes = GameObject.LiveComponents().OfType<BoxCollider2D>().ToArray();
+            Rigidbody2D[] bodies = boxes.Select(box => box.attachedRigidbody).ToArray();
             HashSet<(BoxCollider2D, BoxCollider2D)> touching = new HashSet<(BoxCollider2D, BoxCollider2D)>();
             for (int i = 0; i < boxes.Length; i++)
             {
                 for (int j = i + 1; j < boxes.Length; j++)
                 {
                     BoxCollider2D a = boxes[i], b = boxes[j];
-                    Rigidbody2D bodyA = a.attachedRigidbody, bodyB = b.attachedRigidbody;
+                    Rigidbody2D bodyA = bodies[i], bodyB = bodies[j];
                     if (bodyA == bodyB || ignored[a.gameObject.layer, b.gameObject.layer])
                     {
                         continue;
