@@ -14,8 +14,9 @@ public class PlayState : Singleton<PlayState> {
 
 	// Use this for initialization
 	void Awake () {
-		// Keeps this object across scene loads so lives and checkpoint persist.
-		DontDestroyOnLoad (gameObject);
+		// Keeps the first copy across scene loads so lives and checkpoint persist; onAwake destroys
+		// later copies.
+		onAwake ();
 	}
 	
 	// Update is called once per frame

@@ -23,10 +23,11 @@ public class shot : MonoBehaviour {
 
         if (gameObject.tag == "Attack" && col2d.tag == "Player")
         {
-			// The player keeps its Player tag here, so further Attack hits repeat this.
+			// Untagging the player stops further Attack hits from repeating this.
 			Instantiate(deathEfPrefab, col2d.transform.position, col2d.transform.rotation);
 			col2d.gameObject.GetComponent<Ika_controller>().gameoverFlag = true;
 			col2d.GetComponent<SpriteRenderer>().enabled = false;
+			col2d.gameObject.tag = "Untagged";
         }
     }
 }
