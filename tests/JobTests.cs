@@ -55,7 +55,6 @@ public class JobTests
         return Player.GetComponent<Ika_controller>().gameoverFlag;
     }
 
-    // J1
     [Fact]
     public void TitleKeysPickTheStyleAndStartStage1WithLivesRefilled()
     {
@@ -70,7 +69,6 @@ public class JobTests
         }
     }
 
-    // J2
     [Fact]
     public void PlayStateOutlivesLoadsAndTheTitleKeepsOnlyOne()
     {
@@ -83,7 +81,6 @@ public class JobTests
         Assert.Equal(2, kept.charaKind);
     }
 
-    // J3
     [Fact]
     public void Stage1ShowsItsNameAndLivesForASecondAndFourTipsForTenSecondsEach()
     {
@@ -102,7 +99,6 @@ public class JobTests
         Assert.Equal("", tips[4]);
     }
 
-    // J4
     [Fact]
     public void ArrowsWalkTheRollerAt8AndTheOthersAt6UntilAWall()
     {
@@ -121,7 +117,6 @@ public class JobTests
         }
     }
 
-    // J5
     [Fact]
     public void ZJumpsFromTheFloorAndLandingArmsItAgain()
     {
@@ -145,7 +140,6 @@ public class JobTests
         Assert.True(Player.GetComponent<Rigidbody2D>().velocity.y < rising);
     }
 
-    // J6
     [Fact]
     public void UpAndDownTurnTheAimLine45DegreesASecondShownForTheChargerOnly()
     {
@@ -161,7 +155,6 @@ public class JobTests
         Assert.False(GameObject.Find("player/BulletLine").GetComponent<SpriteRenderer>().enabled);
     }
 
-    // J7
     [Fact]
     public void XRollsAMirroredRollerAheadWhileThePlayerIsMutekiForHalfASecond()
     {
@@ -185,7 +178,6 @@ public class JobTests
         Assert.False(PlayerDead());
     }
 
-    // J8
     [Fact]
     public void HoldingXFillsTheGaugeAndAReleaseAfterHalfASecondFiresALaser()
     {
@@ -211,7 +203,6 @@ public class JobTests
         Assert.Null(GameObject.Find("player/Laser(Clone)"));
     }
 
-    // J9
     [Fact]
     public void HoldingXShootsEveryFifthOfASecondTowardTheAimLine()
     {
@@ -222,7 +213,6 @@ public class JobTests
         Assert.All(shots, s => Assert.Equal(10f, s.GetComponent<Rigidbody2D>().velocity.x, 2));
     }
 
-    // J10
     [Fact]
     public void ARollerDestroysTheEnemyItTouchesWithAnEffect()
     {
@@ -233,7 +223,6 @@ public class JobTests
         Assert.False(PlayerDead());
     }
 
-    // J11
     [Fact]
     public void Stage1EnemiesStandAlternateAndWalkOnceThePlayerNears()
     {
@@ -261,7 +250,6 @@ public class JobTests
         Assert.True(EnemyOfKind(1).transform.position.y > 1.5f);
     }
 
-    // J12
     [Fact]
     public void EnemiesAttackInTheirStylesWithAttackTagsAndAimAtThePlayer()
     {
@@ -286,7 +274,6 @@ public class JobTests
         Assert.Equal(2, Count("Attack", "Shot(Clone)"));
     }
 
-    // J13
     [Fact]
     public void TouchingAnEnemyKillsThePlayerThenTheStageReloadsWithALifeLess()
     {
@@ -332,7 +319,6 @@ public class JobTests
         Assert.Equal(5, PlayState.Instance.life);
     }
 
-    // J14
     [Fact]
     public void APlayerOrEnemyFallingOntoGameoverReloadsTheStageWithNoLifeLost()
     {
@@ -346,7 +332,6 @@ public class JobTests
         Assert.Equal(32f, EnemyOfKind(1).transform.position.x);
     }
 
-    // J15
     [Fact]
     public void TouchingTheGoalShowsGameClearAndLoadsStage2TwoSecondsLater()
     {
@@ -370,7 +355,6 @@ public class JobTests
         Assert.Equal("TitleScene", Application.loadedLevelName);
     }
 
-    // J16
     [Fact]
     public void DustDestroysAnAttackThatEntersIt()
     {
@@ -390,7 +374,6 @@ public class JobTests
         Assert.True(GameObject.Find("Shot(Clone)").transform.position.x > 6f);
     }
 
-    // J17
     [Fact]
     public void TheCameraFollowsThePlayerButHoldsAboveMinusThree()
     {
@@ -405,7 +388,6 @@ public class JobTests
         Assert.True(camera.position.y > -3f);
     }
 
-    // J18
     [Fact]
     public void AHundredBackgroundTilesLieEdgeToEdgeFromMinusFive()
     {
@@ -415,7 +397,6 @@ public class JobTests
         Assert.Equal(Enumerable.Range(0, 100).Select(i => -5f + 4f * i), xs);
     }
 
-    // J19
     [Fact]
     public void AClipsEndEventDestroysItsObject()
     {
