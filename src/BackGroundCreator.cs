@@ -7,7 +7,7 @@ public class BackGroundCreator : MonoBehaviour {
         // Lays 100 tiles in a row from x = -5; each step is the tile's rendered width, so they
         // abut.
         for (int i = 0; i < 100; i++) {
-            GameObject backGround = Instantiate (backGroundPrefab, this.transform.position + pos, this.transform.rotation) as GameObject;
+            GameObject backGround = Instantiate (backGroundPrefab, this.transform.position + pos, this.transform.rotation);
             backGround.transform.SetParent (this.transform);
             pos += new Vector3 (backGround.GetComponent<SpriteRenderer>().bounds.size.x, 0, 0);
         }

@@ -150,7 +150,7 @@ public class Enemy : MonoBehaviour {
             Vector3 roll_dis = new Vector3(0.8f, 0f, 0f);
             // Spawns 0.8 units along move_flag; with move_flag 0 the offset is zero, so it is
             // shifted 0.8 left below.
-            GameObject attackChar = Instantiate(attackRollerPrefab, transform.position + roll_dis * move_flag, transform.rotation) as GameObject;
+            GameObject attackChar = Instantiate(attackRollerPrefab, transform.position + roll_dis * move_flag, transform.rotation);
             if (move_flag == 0)
             {
                 attackChar.transform.position -= roll_dis;
@@ -190,7 +190,7 @@ public class Enemy : MonoBehaviour {
             {
                 // Fires from the aim line's position and rotation once charged, then enters the
                 // wait.
-                GameObject attackChar = Instantiate(attackChargerPrefab, bulletLine.transform.position, bulletLine.transform.rotation) as GameObject;
+                GameObject attackChar = Instantiate(attackChargerPrefab, bulletLine.transform.position, bulletLine.transform.rotation);
                 attackChar.tag = "Attack";
                 attackChar.transform.SetParent(this.transform);
                 timer = 0f;
@@ -218,7 +218,7 @@ public class Enemy : MonoBehaviour {
             attack = true;
             timer = 0f;
 
-            GameObject attackChar = Instantiate(attackShooterPrefab, transform.position, bulletLine.transform.rotation) as GameObject;
+            GameObject attackChar = Instantiate(attackShooterPrefab, transform.position, bulletLine.transform.rotation);
             attackChar.tag = "Attack";
 
             // Unit direction from enemy centre to the aim line; the shot gets an impulse of 10

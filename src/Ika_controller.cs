@@ -102,7 +102,7 @@ public class Ika_controller : MonoBehaviour
                 gameObject.layer = LayerMask.NameToLayer("muteki");
                 Vector3 roll_dis = new Vector3(0.8f, 0f, 0f);
                 // Spawns 0.8 units ahead in the facing direction and is mirrored horizontally.
-                GameObject attackChar = Instantiate(attackRollerPrefab, transform.position + roll_dis * direction, transform.rotation) as GameObject;
+                GameObject attackChar = Instantiate(attackRollerPrefab, transform.position + roll_dis * direction, transform.rotation);
                 Vector3 attack_scale = attackChar.transform.localScale;
                 attack_scale.x = attack_scale.x * -1;
                 attackChar.transform.localScale = attack_scale;
@@ -136,7 +136,7 @@ public class Ika_controller : MonoBehaviour
         {
             if (timer >= 0.5f)
             {
-                GameObject attackChar = Instantiate(attackChargerPrefab, bulletLine.transform.position, bulletLine.transform.rotation) as GameObject;
+                GameObject attackChar = Instantiate(attackChargerPrefab, bulletLine.transform.position, bulletLine.transform.rotation);
                 attackChar.transform.SetParent(this.transform);
             }
             timer = 0f;
@@ -158,7 +158,7 @@ public class Ika_controller : MonoBehaviour
                 timer = 0f;
 
                 // Spawns at the player centre with an impulse of 10 toward the aim line.
-                GameObject attackChar = Instantiate(attackShooterPrefab, transform.position, bulletLine.transform.rotation) as GameObject;
+                GameObject attackChar = Instantiate(attackShooterPrefab, transform.position, bulletLine.transform.rotation);
                 float rad = Mathf.Atan2(bulletLine.transform.position.y - transform.position.y, bulletLine.transform.position.x - transform.position.x);
 
                 Vector2 velocity = new Vector2(Mathf.Cos(rad), Mathf.Sin(rad));
