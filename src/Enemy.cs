@@ -137,7 +137,7 @@ public class Enemy : MonoBehaviour {
         {
             jump = true;
             jump_flag = false;
-            rb.AddForce(Vector2.up * 5f, ForceMode2D.Impulse);
+            rb.AddForce(Vector2.up * force, ForceMode2D.Impulse);
         }
     }
 
